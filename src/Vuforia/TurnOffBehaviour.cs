@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Vuforia
+{
+    public class TurnOffBehaviour : TurnOffAbstractBehaviour
+    {
+        void Awake()
+        {
+            // The mesh renderer and filter are removed only when Vuforia is enabled; otherwise the
+            // mesh stays visible.
+            if (VuforiaRuntimeUtilities.IsVuforiaEnabled())
+            {
+                var renderer = GetComponent<MeshRenderer>();
+                Destroy(renderer);
+
+                var renderer2D = GetComponent<MeshFilter>();
+                Destroy(renderer2D);
+            }
+        }
+    }
+}
