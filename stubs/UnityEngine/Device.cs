@@ -106,9 +106,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static bool isDebugBuild { get { return true; } }
-        public static void Log(object message) { System.Console.WriteLine(message); }
-        public static void LogWarning(object message) { System.Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { System.Console.WriteLine("Error: " + message); }
+        public static void Log(object message) { System.Console.Error.WriteLine(message); }
+        public static void LogWarning(object message) { System.Console.Error.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { System.Console.Error.WriteLine("Error: " + message); }
     }
 
     public class WaitForSeconds
