@@ -34,7 +34,6 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { _textures[name] = value; }
         public Texture GetTexture(string name) { return _textures.TryGetValue(name, out Texture t) ? t : null; }
         public void SetFloat(string name, float value) { _floats[name] = value; }
-        public float GetFloat(string name) { return _floats.TryGetValue(name, out float f) ? f : 0f; }
     }
 
     public class Renderer : Component
@@ -114,7 +113,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
     }
 
@@ -139,7 +137,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit { distance = float.MaxValue };
             foreach (var box in Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled))
             {
-                Vector3 min = box.transform.position + box.center - box.size * 0.5f, max = min + box.size;
+                Vector3 min = box.transform.position - box.size * 0.5f, max = min + box.size;
                 float near = 0f, far = float.MaxValue;
                 if (Slab(ray.origin.x, ray.direction.x, min.x, max.x, ref near, ref far)
                     && Slab(ray.origin.y, ray.direction.y, min.y, max.y, ref near, ref far)

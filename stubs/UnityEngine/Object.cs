@@ -53,16 +53,17 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name) : this(name, null)
-        {
-            transform = new Transform { gameObject = this };
-            components.Add(transform);
-        }
+        public GameObject(string name) : this(name, true) { }
 
-        internal GameObject(string name, Type noTransform)
+        internal GameObject(string name, bool withTransform)
         {
             this.name = name;
             Engine.objects.Add(this);
+            if (withTransform)
+            {
+                transform = new Transform { gameObject = this };
+                components.Add(transform);
+            }
         }
 
         public Transform transform { get; internal set; }

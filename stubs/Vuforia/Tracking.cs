@@ -27,7 +27,7 @@ namespace Vuforia
         /// <summary>The target's name in the stand-in is its object's name.</summary>
         public string TrackableName { get { return name; } }
 
-        public Status CurrentStatus { get; internal set; } = Status.UNKNOWN;
+        internal Status currentStatus = Status.UNKNOWN;
 
         public void RegisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler) { _handlers.Add(trackableEventHandler); }
 
@@ -41,8 +41,8 @@ namespace Vuforia
             var vuforia = VuforiaBehaviour.Instance;
             if (!isActiveAndEnabled || vuforia != null && !vuforia.enabled || !TrackerManager.Instance.GetTracker<ObjectTracker>().IsActive)
                 return;
-            var previous = CurrentStatus;
-            CurrentStatus = newStatus;
+            var previous = currentStatus;
+            currentStatus = newStatus;
             foreach (var handler in _handlers.ToArray())
                 handler.OnTrackableStateChanged(previous, newStatus);
         }
@@ -96,8 +96,8 @@ namespace Vuforia
         public bool ResetExtendedTracking()
         {
             foreach (var target in UnityEngine.Object.FindObjectsOfType<TrackableBehaviour>())
-                if (target.CurrentStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
-                    target.CurrentStatus = TrackableBehaviour.Status.NOT_FOUND;
+                if (target.currentStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
+                    target.currentStatus = TrackableBehaviour.Status.NOT_FOUND;
             return true;
         }
     }
