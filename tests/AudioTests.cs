@@ -18,7 +18,7 @@ public class AudioTests : SceneTest
         foreach (var audio in _manager.audios)
         {
             audio.audioSource = audio.GetComponent<AudioSource>();
-            audio.fadeVolumeSpeed = 0.25f;
+            audio.fadeVolumeSpeed = 0.3f;
             Add<VirtualButtonBehaviour>(audio.name.Substring(5), _target);
         }
         _manager.audios[2].incompatiblesAudioVirtualButtons = new[] { _manager.audios[1] };
@@ -69,8 +69,8 @@ public class AudioTests : SceneTest
         Run(4);
         Assert.Equal(new[] { 1f, 0f, 0f }, _manager.audios.Select(a => a.audioSource.volume));
         Press("0");
-        Run(2);
-        Assert.Equal(0.5f, Source(0).volume);
+        Run(4);
+        Assert.Equal(0f, Source(0).volume);
         Assert.False(Source(0).mute);
     }
 

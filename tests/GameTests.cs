@@ -52,8 +52,7 @@ public class GameTests : SceneTest
         var orange = NextOrange();
         Assert.Equal(new Vector3(-2, 5, 3), orange.transform.position);
 
-        Input.PressKey(KeyCode.LeftArrow);
-        Run();
+        Press(KeyCode.LeftArrow);
         orange.gameObject.SendMessage("OnTriggerEnter", Add<BoxCollider>("RokCollider"));
         Run();
         Assert.True(orange.goExplosionParticles.activeSelf && !orange.GetComponent<Renderer>().enabled && !marker);
@@ -76,6 +75,12 @@ public class GameTests : SceneTest
         Assert.Equal(oranges, Object.FindObjectsOfType<OrangeBehaviour>().Length);
     }
 
+    static void Press(KeyCode key)
+    {
+        Input.PressKey(key);
+        Run();
+    }
+
     static void Swipe(float dx)
     {
         Input.PressMouse(new Vector3(100, 100, 0));
@@ -89,19 +94,15 @@ public class GameTests : SceneTest
     {
         BuildGame();
         Assert.Equal(RokAnimationControl.AnimationRokState.Center, _rok.GetAnimationRokState());
-        Input.PressKey(KeyCode.LeftArrow);
-        Run();
-        Input.PressKey(KeyCode.LeftArrow);
-        Run();
+        Press(KeyCode.LeftArrow);
+        Press(KeyCode.LeftArrow);
         Assert.Equal(1, _rok.animator.GetInteger("Etat"));
         Swipe(200);
         Assert.Equal(RokAnimationControl.AnimationRokState.Center, _rok.GetAnimationRokState());
         Swipe(-20);
         Assert.Equal(RokAnimationControl.AnimationRokState.Center, _rok.GetAnimationRokState());
-        Input.PressKey(KeyCode.RightArrow);
-        Run();
-        Input.PressKey(KeyCode.RightArrow);
-        Run();
+        Press(KeyCode.RightArrow);
+        Press(KeyCode.RightArrow);
         Assert.Equal(3, _rok.animator.GetInteger("Etat"));
         RunSeconds(1.5f);
         Assert.False(_rok.animator.applyRootMotion);

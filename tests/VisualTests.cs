@@ -33,13 +33,13 @@ public class VisualTests : SceneTest
         renderer.material.color = new Color(1, 1, 1, 0);
         picker.alphaColorFade = picker.gameObject.AddComponent<AlphaColorFade>();
         picker.alphaColorFade.rendererToFade = renderer;
-        picker.alphaColorFade.fadeSpeed = 0.25f;
+        picker.alphaColorFade.fadeSpeed = 0.3f;
         picker.minDistance = 1;
         picker.maxDistance = 3;
         picker.allImages = Enumerable.Range(0, 4).Select(i => new Texture2D(8, 8)).ToArray();
         Run();
         Assert.Same(picker.allImages[2], renderer.material.mainTexture);
-        Assert.Equal(0.25f, renderer.material.color.a);
+        Assert.Equal(0.3f, renderer.material.color.a);
         Run(3);
         Assert.Equal(1f, renderer.material.color.a);
         camera.transform.position = new Vector3(0, 0, -0.5f);
