@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Vuforia;
 using Xunit;
 
@@ -52,6 +53,7 @@ public class TouchTests : SceneTest
         var photos = BuildPhotos(0, 5);
         var manager = Add<ARGreenManager>();
         manager.arrayOfInteractibleTouch = photos;
+        var reload = Add<ReloadOnPause>();
         Run();
         Touch(5);
         Assert.True(photos[1].goCameraFullscreen.activeSelf && !photos[0].enabled);
@@ -60,21 +62,21 @@ public class TouchTests : SceneTest
 
         manager.ClickLinkBtn();
         Assert.Equal("http://www.retailer.example/catalogue/organic-range", Application.openedURLs.Single());
-        Assert.False(ReloadOnPause.mustReloadOnPause);
-        ReloadOnPause.mustReloadOnPause = true;
+        reload.gameObject.SendMessage("OnApplicationPause", false);
+        Assert.Empty(SceneManager.loadedScenes);
+        reload.gameObject.SendMessage("OnApplicationPause", false);
+        Assert.Equal(new[] { 0 }, SceneManager.loadedScenes);
     }
 
     [Fact]
-    public void ResumeReloadsSceneZeroUnlessTheFlagWasClearedOnce()
+    public void ResumeReloadsSceneZero()
     {
         var reload = Add<ReloadOnPause>();
         Run();
-        ReloadOnPause.mustReloadOnPause = false;
         reload.gameObject.SendMessage("OnApplicationPause", true);
+        Assert.Empty(SceneManager.loadedScenes);
         reload.gameObject.SendMessage("OnApplicationPause", false);
-        Assert.Empty(UnityEngine.SceneManagement.SceneManager.loadedScenes);
-        reload.gameObject.SendMessage("OnApplicationPause", false);
-        Assert.Equal(new[] { 0 }, UnityEngine.SceneManagement.SceneManager.loadedScenes);
+        Assert.Equal(new[] { 0 }, SceneManager.loadedScenes);
         Assert.False(reload);
     }
 }
