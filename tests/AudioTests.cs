@@ -77,9 +77,7 @@ public class AudioTests : SceneTest
     [Fact]
     public void DistanceChoosesWhichSourcesAreHeard()
     {
-        var camera = Add<Camera>("camera");
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 0, -1);
+        var camera = AddMainCamera(new Vector3(0, 0, -1));
         var debug = Add<TextMesh>("debug").gameObject.AddComponent<DebugText>();
         var target = Add<ImageTargetBehaviour>("target");
         var combination = target.gameObject.AddComponent<ARAudioCombination>();

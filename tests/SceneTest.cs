@@ -25,6 +25,14 @@ public abstract class SceneTest
         return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
+    protected static Camera AddMainCamera(Vector3 position)
+    {
+        var camera = Add<Camera>("camera");
+        camera.tag = "MainCamera";
+        camera.transform.position = position;
+        return camera;
+    }
+
     protected static void Run(int frames = 1)
     {
         EngineHost.Run(frames);

@@ -12,9 +12,7 @@ public class TouchTests : SceneTest
     /// <summary>A camera, the "Canvas" and a tracked target holding a touchable photo at each x.</summary>
     ActivateCameraOnTouch[] BuildPhotos(params float[] xs)
     {
-        var camera = Add<Camera>("camera");
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 0, -10);
+        AddMainCamera(new Vector3(0, 0, -10));
         _canvas = Add<Canvas>("Canvas");
         _handler = Add<ImageTargetBehaviour>("target").gameObject.AddComponent<CustomTrackableEventHandler>();
         var photos = xs.Select(x =>

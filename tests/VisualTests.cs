@@ -25,9 +25,7 @@ public class VisualTests : SceneTest
     [Fact]
     public void FrameFollowsTheCameraDistanceAndFadesInOnAppearance()
     {
-        var camera = Add<Camera>("camera");
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 0, -2);
+        var camera = AddMainCamera(new Vector3(0, 0, -2));
         var picker = Add<MeshRenderer>("frames").gameObject.AddComponent<AnimatedTextureAmongDistance>();
         var renderer = picker.rendererToSetImage = picker.GetComponent<Renderer>();
         renderer.material.color = new Color(1, 1, 1, 0);
@@ -194,8 +192,7 @@ public class VisualTests : SceneTest
     [Fact]
     public void CanvasGetsTheMainCamera()
     {
-        var camera = Add<Camera>("camera");
-        camera.tag = "MainCamera";
+        var camera = AddMainCamera(Vector3.zero);
         var canvas = Add<Canvas>();
         canvas.gameObject.AddComponent<SetCameraOnCanvas>();
         Run();
