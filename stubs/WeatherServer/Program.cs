@@ -19,7 +19,7 @@ var cities = JsonSerializer.Deserialize<List<City>>(File.ReadAllText(Path.Combin
 object Answer(City city, string units)
 {
     double temp = units == "metric" ? city.kelvin - 273.15 : units == "imperial" ? (city.kelvin - 273.15) * 9 / 5 + 32 : city.kelvin;
-    return new { coord = new { city.lon, city.lat }, weather = new[] { city.weather }, main = new { temp = Math.Round(temp, 2) }, city.id, city.name };
+    return new { coord = new { city.lon, city.lat }, city.weather, main = new { temp = Math.Round(temp, 2) }, city.id, city.name };
 }
 
 // The known ids, in request order.
@@ -34,7 +34,7 @@ app.MapGet("/data/2.5/weather", (double lat, double lon, string units) =>
     Results.Json(Answer(cities.OrderBy(c => (c.lat - lat) * (c.lat - lat) + (c.lon - lon) * (c.lon - lon)).First(), units)));
 
 // A blank placeholder for every icon code that the cities use.
-app.MapGet("/img/w/{icon}.png", (string icon) => cities.Any(c => c.weather.icon == icon)
+app.MapGet("/img/w/{icon}.png", (string icon) => cities.Any(c => c.weather.Any(w => w.icon == icon))
     ? Results.File(Path.Combine(AppContext.BaseDirectory, "blank.png"), "image/png")
     : Results.NotFound());
 
@@ -42,4 +42,4 @@ app.Run();
 
 record Weather(int id, string main, string description, string icon);
 
-record City(long id, string name, double lat, double lon, double kelvin, Weather weather);
+record City(long id, string name, double lat, double lon, double kelvin, Weather[] weather);
