@@ -61,8 +61,8 @@ public class Butterfly
         // still finish.
         float transition = Mathf.Clamp01(((-TotalAnimDelay / nbButterfly) * id) + (globalPercentage * (TotalAnimDelay + 1)));
         float percentage = modulateTransition.Evaluate(transition);
-        // RandomRotation is added only once per animation run. Reset clears the flag but does not
-        // remove the component that was added.
+        // RandomRotation is added only once per animation run. Reset clears the flag and removes
+        // the component that was added.
         if (transition > 0 && !AlreadyAnim) {
             AlreadyAnim = true;
             RandomRotation tmpscript = srt.gameObject.AddComponent<RandomRotation>();
@@ -82,12 +82,17 @@ public class Butterfly
                         this.PosOrigin +
                          ((this.PosOrigin - this.emitDirection.position).normalized * ((this.PosOrigin.y * flyAwayPosFactor) + flyAwayOffset)) +
                          randomDir,
-                        transition);
+                        percentage);
     }
 
     public void Reset()
     {
         AlreadyAnim = false;
+        RandomRotation rotation = srt.GetComponent<RandomRotation>();
+        if (rotation != null)
+        {
+            Object.Destroy(rotation);
+        }
     }
 }
 

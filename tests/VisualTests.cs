@@ -96,6 +96,10 @@ public class VisualTests : SceneTest
         engine.enabled = true;
         Run();
         Assert.Equal(new Vector3(1, 1, 0), butterflies[0].position);
+
+        engine.modulateTransition = AnimationCurve.Linear(0, 0, 1, 0);
+        RunSeconds(1.5f);
+        Assert.Equal(new[] { 1, 2, 3, 4 }.Select(i => new Vector3(i, i, 0)), butterflies.Select(b => b.position));
     }
 
     [Fact]
