@@ -103,5 +103,6 @@ public class GetWeather : MonoBehaviour {
 				onWeatherRequestErrorCallback(www.error);
 			}
 		}
+		www.Dispose();
 	}
 }

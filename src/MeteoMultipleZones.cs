@@ -96,6 +96,11 @@ public class MeteoMultipleZones : MonoBehaviour {
 		{
 			string url = arrayOfIconURLs[i];
 			ZoneMeteo zoneMeteo = _arrayOfZones[i];
+			if ( url == null )
+			{
+				// A zone with no weather entry has no icon to download.
+				continue;
+			}
 			if ( dicoTexturesDownloaded.ContainsKey(url))
 			{
 				zoneMeteo.SetIcon(dicoTexturesDownloaded[url]);
@@ -105,7 +110,7 @@ public class MeteoMultipleZones : MonoBehaviour {
 				UnityWebRequest wwwIcon = UnityWebRequestTexture.GetTexture(url);
 				yield return wwwIcon.Send();
 
-				if (!wwwIcon.isNetworkError ) 
+				if (!wwwIcon.isNetworkError && !wwwIcon.isHttpError ) 
 				{
 					Texture downloadedTexture = ((DownloadHandlerTexture) wwwIcon.downloadHandler).texture;
 					dicoTexturesDownloaded.Add(url, downloadedTexture);
@@ -117,6 +122,7 @@ public class MeteoMultipleZones : MonoBehaviour {
 					// either way.
 					Debug.LogError("Download error : " + wwwIcon.url + " - " + wwwIcon.error);
 				}
+				wwwIcon.Dispose();
 			}
 		}
 		textWaiting.gameObject.SetActive(false);

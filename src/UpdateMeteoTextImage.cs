@@ -117,15 +117,15 @@ public class UpdateMeteoTextImage : MonoBehaviour
         string uriMeteoIcon = "http://openweathermap.org/img/w/" + iconId + ".png";
         UnityWebRequest wwwIcon = UnityWebRequestTexture.GetTexture(uriMeteoIcon);
         yield return wwwIcon.Send();
-        // Only network errors are checked here, so the texture is read for any reply that is not
-        // one.
-        if (!wwwIcon.isNetworkError)
+        // The texture is read only from a successful reply; after an error the icon is left as it is.
+        if (!wwwIcon.isNetworkError && !wwwIcon.isHttpError)
         {
             Texture texture = ((DownloadHandlerTexture)wwwIcon.downloadHandler).texture;
             // The sprite covers the whole texture with a centred pivot.
             Sprite sp = Sprite.Create((texture as Texture2D), new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             iconMeteo.sprite = sp;
         }
+        wwwIcon.Dispose();
     }
 
 }

@@ -18,7 +18,7 @@ public class WeatherTests : SceneTest
         _meteo.textWaiting = Add<Text>("waiting", _meteo);
         _meteo.goMeteosZones = new GameObject("zones");
         _meteo.goMeteosZones.transform.SetParent(_meteo.transform);
-        _zones = new[] { "2988507", "3031582" }.Select(id =>
+        _zones = new[] { "2988507", "3031582", "2972315" }.Select(id =>
         {
             var zone = Add<ZoneMeteo>("zone" + id, _meteo.goMeteosZones.transform);
             zone.id = id;
@@ -36,10 +36,11 @@ public class WeatherTests : SceneTest
         BuildZones();
         RunUntil(() => !_meteo.textWaiting.gameObject.activeSelf);
         Assert.True(_meteo.goMeteosZones.activeSelf);
-        Assert.Equal(new[] { "12", "19" }, _zones.Select(z => z.textTemperature.text));
+        Assert.Equal(new[] { "12", "19", "8" }, _zones.Select(z => z.textTemperature.text));
         Assert.Equal(_zones[0].coldTemperatureColor, _zones[0].textTemperature.color);
         Assert.Equal(_zones[1].hotTemperatureColor, _zones[1].textTemperature.color);
-        Assert.All(_zones, z => Assert.Equal(50, z.iconImage.sprite.texture.width));
+        Assert.All(_zones.Take(2), z => Assert.Equal(50, z.iconImage.sprite.texture.width));
+        Assert.Null(_zones[2].iconImage.sprite);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         internal UnityWebRequest(string url, DownloadHandler downloadHandler)
         {
@@ -22,6 +22,9 @@ namespace UnityEngine.Networking
         /// <summary>True only when no HTTP answer came.</summary>
         public bool isNetworkError { get; private set; }
 
+        /// <summary>True when the answer is an HTTP error status.</summary>
+        public bool isHttpError { get; private set; }
+
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, new DownloadHandler()); }
 
         /// <summary>Sends the request; the operation is done when the answer has come.</summary>
@@ -35,7 +38,8 @@ namespace UnityEngine.Networking
                 using (var response = await client.GetAsync(url))
                 {
                     downloadHandler.data = await response.Content.ReadAsByteArrayAsync();
-                    if (!response.IsSuccessStatusCode)
+                    isHttpError = !response.IsSuccessStatusCode;
+                    if (isHttpError)
                         error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -45,6 +49,9 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
         }
+
+        /// <summary>Releases the answer, as the engine frees the request's native memory.</summary>
+        public void Dispose() { downloadHandler = null; }
     }
 
     public class DownloadHandler
