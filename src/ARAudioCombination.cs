@@ -110,6 +110,15 @@ public class ARAudioCombination : MonoBehaviour
     {
     }
 
+    void OnDestroy()
+    {
+        // The tracking handler may outlive this component: stop it calling back.
+        if (trackerEventHandler != null)
+        {
+            trackerEventHandler.onTrackingStateChangedCallback -= OnTrackableStateChanged;
+        }
+    }
+
     void OnTrackableStateChanged(MonoBehaviour mono, bool isTracked)
     {
         if (isTracked)
