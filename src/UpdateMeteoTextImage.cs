@@ -117,7 +117,8 @@ public class UpdateMeteoTextImage : MonoBehaviour
         string uriMeteoIcon = "http://openweathermap.org/img/w/" + iconId + ".png";
         UnityWebRequest wwwIcon = UnityWebRequestTexture.GetTexture(uriMeteoIcon);
         yield return wwwIcon.Send();
-        // The texture is read only from a successful reply; after an error the icon is left as it is.
+        // The texture is read only from a successful reply; after an error the icon is left as
+        // it is.
         if (!wwwIcon.isNetworkError && !wwwIcon.isHttpError)
         {
             Texture texture = ((DownloadHandlerTexture)wwwIcon.downloadHandler).texture;
