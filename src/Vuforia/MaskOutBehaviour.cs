@@ -14,20 +14,20 @@ namespace Vuforia
             {
 
                 var renderer = GetComponent<Renderer>();
-                int len = renderer.materials.Length;
+                int materialCount = renderer.materials.Length;
 
-                if (len == 1)
+                if (materialCount == 1)
                 {
                     renderer.sharedMaterial = maskMaterial;
                 }
                 else
                 {
-                    Material[] val = new Material[len];
-                    for (int i = 0; i < len; i++)
+                    Material[] maskMaterials = new Material[materialCount];
+                    for (int i = 0; i < materialCount; i++)
                     {
-                        val[i] = maskMaterial;
+                        maskMaterials[i] = maskMaterial;
                     }
-                    renderer.sharedMaterials = val;
+                    renderer.sharedMaterials = maskMaterials;
                 }
             }
         }

@@ -13,8 +13,8 @@ namespace Vuforia
                 var renderer = GetComponent<MeshRenderer>();
                 Destroy(renderer);
 
-                var renderer2D = GetComponent<MeshFilter>();
-                Destroy(renderer2D);
+                var meshFilter = GetComponent<MeshFilter>();
+                Destroy(meshFilter);
             }
         }
     }

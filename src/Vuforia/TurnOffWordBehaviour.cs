@@ -12,11 +12,11 @@ namespace Vuforia
                 Destroy(renderer);
 
                 // Remove the child holding the 3D text
-                var r = transform.Find("Text");
+                var textChild = transform.Find("Text");
                 // The "Text" child is optional; without it only the mesh renderer is removed.
-                if (r != null)
+                if (textChild != null)
                 {
-                    Destroy(r.gameObject);
+                    Destroy(textChild.gameObject);
                 }
             }
         }
