@@ -75,11 +75,11 @@ public class UpdateMeteoTextImage : MonoBehaviour
             Dictionary<string, object> tempDic = dic["main"] as Dictionary<string, object>;
             if (tempDic.ContainsKey("temp"))
             {
-                // The value is named kelvinTemperature but is cast straight to int with "°C" and
-                // no conversion, so KELVIN_TO_DEGREE_CONVERTER is not applied here. The cast
-                // truncates toward zero, so 12.9 gives "12°C".
-                float kelvinTemperature = float.Parse(tempDic["temp"].ToString());
-                temperature = (((int)kelvinTemperature) + "°C");
+                // The request asks for metric units, so the value is already in Celsius and
+                // KELVIN_TO_DEGREE_CONVERTER is not applied. The cast truncates toward zero, so
+                // 12.9 gives "12°C".
+                float celsiusTemperature = float.Parse(tempDic["temp"].ToString());
+                temperature = (int)celsiusTemperature + "°C";
             }
         }
         else
@@ -123,8 +123,7 @@ public class UpdateMeteoTextImage : MonoBehaviour
         {
             Texture texture = ((DownloadHandlerTexture)wwwIcon.downloadHandler).texture;
             // The sprite covers the whole texture with a centred pivot.
-            Sprite sp = Sprite.Create((texture as Texture2D), new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            iconMeteo.sprite = sp;
+            iconMeteo.sprite = Sprite.Create(texture as Texture2D, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
         wwwIcon.Dispose();
     }
