@@ -27,9 +27,9 @@ public class RokAnimationControl : MonoBehaviour
     public void ClickLeft()
     {
         _idxAnim--;
-        if (_idxAnim < 1)
+        if (_idxAnim < (int)AnimationRokState.Left)
         {
-            _idxAnim = 1;
+            _idxAnim = (int)AnimationRokState.Left;
         }
         animator.SetInteger("Etat", _idxAnim);
     }
@@ -37,9 +37,9 @@ public class RokAnimationControl : MonoBehaviour
     public void ClickRight()
     {
         _idxAnim++;
-        if (_idxAnim > 3)
+        if (_idxAnim > (int)AnimationRokState.Right)
         {
-            _idxAnim = 3;
+            _idxAnim = (int)AnimationRokState.Right;
         }
         animator.SetInteger("Etat", _idxAnim);
     }
@@ -47,7 +47,7 @@ public class RokAnimationControl : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        _idxAnim = 2;
+        _idxAnim = (int)AnimationRokState.Center;
         animator.SetInteger("Etat", _idxAnim);
 
         StartCoroutine("DisableApplyRootMotionAfterFirstSteps");
