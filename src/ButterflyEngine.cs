@@ -65,9 +65,9 @@ public class Butterfly
         // the component that was added.
         if (transition > 0 && !AlreadyAnim) {
             AlreadyAnim = true;
-            RandomRotation tmpscript = srt.gameObject.AddComponent<RandomRotation>();
-            tmpscript.speedRotation = 200;
-            tmpscript.timeBeforeBegin = 0.5f;
+            RandomRotation randomRotation = srt.gameObject.AddComponent<RandomRotation>();
+            randomRotation.speedRotation = 200;
+            randomRotation.timeBeforeBegin = 0.5f;
         }
 
         //slow down this noise
@@ -117,12 +117,11 @@ public class ButterflyEngine : MonoBehaviour
         //find all butterflies and add them in list
         foreach (Transform go in this.ButterflysRoot.transform)
         {
-            Butterfly tmp = new Butterfly(go, EmitterDirection);
-            AllButterFly.Add(tmp);
+            AllButterFly.Add(new Butterfly(go, EmitterDirection));
         }
 
         // The highest butterflies get the lowest ids, so they leave first.
-        AllButterFly = AllButterFly.OrderByDescending(Butterfly => Butterfly.PosOrigin.y).ToList();
+        AllButterFly = AllButterFly.OrderByDescending(bf => bf.PosOrigin.y).ToList();
         int count = 0;
         foreach (Butterfly bf in AllButterFly)
         {

@@ -111,10 +111,9 @@ public class ChangeColorVirtualButtons : MonoBehaviour, ITrackableEventHandler, 
 	{
 		Renderer goRenderer = goObjectToChangeColor.GetComponentInChildren<Renderer>();
 		int nbMaterials = goRenderer.materials.Length;
-		Material mat = materials[_idxColor];
 		// Only the first Renderer found under the object changes, and only its first material
 		// slot.
-		goRenderer.material = mat;
+		goRenderer.material = materials[_idxColor];
 	}
 
 	#region private functions
