@@ -26,7 +26,7 @@ public class ARGreenManager : MonoBehaviour {
 	/// Each touch toggles full-screen mode. While it is on, every other touchable object is
 	/// disabled, so only the caller can switch it back off.
 	/// </summary>
-	private void HandleTouchObjectCallback ( InteractibleObjectOnTouch caller, Vector3 ImagePosition )
+	private void HandleTouchObjectCallback ( InteractibleObjectOnTouch caller, Vector3 position )
 	{
 		print("handle touch object : " + caller.name);
 		_fullScreenMode = !_fullScreenMode;

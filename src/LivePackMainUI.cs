@@ -100,14 +100,14 @@ public class LivePackMainUI : MonoBehaviour {
 			if ( eventCustom != null )
 			{
 				// Markers with neither handler never report here.
-				eventCustom.onTrackingStateChangedCallback += OnTrackingStateChanged;;
+				eventCustom.onTrackingStateChangedCallback += OnTrackingStateChanged;
 			}
 			else
 			{
 				ChangeColorVirtualButtons virtualButtonHandler = tg.gameObject.GetComponent<ChangeColorVirtualButtons>();
 				if ( virtualButtonHandler != null )
 				{
-					virtualButtonHandler.onTrackingStateChangedCallback += OnTrackingStateChanged;;
+					virtualButtonHandler.onTrackingStateChangedCallback += OnTrackingStateChanged;
 				}
 			}
 		}

@@ -69,11 +69,11 @@ public class MeteoMultipleZones : MonoBehaviour {
 					arrayOfURLIcons[i] = "http://openweathermap.org/img/w/" + icon + ".png";
 				}
 				Dictionary<string, object> main = zoneInfo["main"] as Dictionary<string, object>;
-				ZoneMeteo z = _arrayOfZones[i];
+				ZoneMeteo zoneMeteo = _arrayOfZones[i];
 				// The temperature is in Celsius because the request asks for metric units. The int
 				// cast truncates toward zero: 12.8 shows 12, -0.5 shows 0.
 				float temperature = float.Parse(main["temp"].ToString());
-				z.SetTextTemperature((int)temperature);
+				zoneMeteo.SetTextTemperature((int)temperature);
 			}
 
 			StartCoroutine( "DownloadAllIconesMeteo", arrayOfURLIcons);

@@ -17,17 +17,17 @@ public class PanelScanMultiTargetManager : MonoBehaviour
         // ChangeColorVirtualButtons, otherwise it is ignored.
         foreach (GameObject go in goImageTargetArray)
         {
-            CustomTrackableEventHandler ctbeh = go.GetComponent<CustomTrackableEventHandler>();
-            if (ctbeh != null)
+            CustomTrackableEventHandler eventCustom = go.GetComponent<CustomTrackableEventHandler>();
+            if (eventCustom != null)
             {
-                ctbeh.onTrackingStateChangedCallback += OnTrackingStateChanged;
+                eventCustom.onTrackingStateChangedCallback += OnTrackingStateChanged;
             }
             else
             {
-                ChangeColorVirtualButtons vb = go.GetComponent<ChangeColorVirtualButtons>();
-                if (vb != null)
+                ChangeColorVirtualButtons virtualButtonHandler = go.GetComponent<ChangeColorVirtualButtons>();
+                if (virtualButtonHandler != null)
                 {
-                    vb.onTrackingStateChangedCallback += OnTrackingStateChanged;
+                    virtualButtonHandler.onTrackingStateChangedCallback += OnTrackingStateChanged;
                 }
             }
         }
