@@ -88,10 +88,10 @@ public class Butterfly
     public void Reset()
     {
         AlreadyAnim = false;
-        RandomRotation rotation = srt.GetComponent<RandomRotation>();
-        if (rotation != null)
+        RandomRotation randomRotation = srt.GetComponent<RandomRotation>();
+        if (randomRotation != null)
         {
-            Object.Destroy(rotation);
+            Object.Destroy(randomRotation);
         }
     }
 }
